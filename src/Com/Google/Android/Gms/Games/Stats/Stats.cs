@@ -1,0 +1,15 @@
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    using Com.Google.Android.Gms.Common.Api;
+
+    public interface Stats {
+        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats (GoogleApiClient apiClient, bool forceReload);
+    }
+
+    /// <summary>
+    /// Extends Result, so the stats come together with a status.
+    /// </summary>
+    public interface Stats_LoadPlayerStatsResult:Result {
+        PlayerStats getPlayerStats ();
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SceneFade : MonoBehaviour {
+
+	public Image screenFader;
+	public float speed;
+	
+	private bool sceneStarting = true;		
+		
+	void Awake() {
+		Application.targetFrameRate = 600;
+		screenFader.rectTransform.sizeDelta = new Vector2 (1920f, 1080f);
+	}
+	
+	void StartScene() {
+		FadeToClear();
+		if (screenFader.color.a <= 0.05f) {
+			screenFader.color = Color.clear;
+			screenFader.enabled = false;
+			sceneStarting = false;
+		}
+	}
+	
+	void FadeToClear() {
+		screenFader.color = Color.Lerp(screenFader.color, Color.clear, speed * Time.deltaTime);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (sceneStarting) {
+			StartScene();
+		}
+	}
+	
+	public void Restart(float speed) {
+		this.speed = speed;
+		screenFader.enabled = true;
+		sceneStarting = true;
+	}
+	
+}
