@@ -246,7 +246,7 @@ public class BallenaScript : MonoBehaviour {
 	}
 
 	void OnCollisionEnter2D(Collision2D collision) {
-		if(gameController.GetGameState() == GameState.LOSE || gameController.GetGameState() == GameState.NOTHING) {
+		if(gameController.GetGameState() == GameState.LOSE || gameController.GetGameState() == GameState.NONE) {
 			return;
 		}
 		//Activate Splash
