@@ -15,6 +15,7 @@ public partial class Host {
 	readonly TextWriter output;
 	readonly Dictionary<Text, string> shownTexts = new Dictionary<Text, string>();
 	readonly HashSet<Button> shownButtons = new HashSet<Button>();
+	bool loaded;
 
 	public Host(string dataPath, TextWriter output) {
 		this.dataPath = dataPath;
@@ -36,6 +37,7 @@ public partial class Host {
 			output.WriteLine("== scene " + name + " ==");
 			shownTexts.Clear();
 			shownButtons.Clear();
+			loaded = true;
 		};
 		SceneManager.LoadScene("Splash");
 		Engine.Frame();
@@ -147,6 +149,11 @@ public partial class Host {
 	static string ShownText(Text t) => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text) ? t.text : null;
 
 	void Report() {
+		// A scene just loaded shows itself after its first frame, once its scripts have started.
+		while (loaded) {
+			loaded = false;
+			Engine.Frame();
+		}
 		foreach (Text t in Texts()) {
 			string now = ShownText(t);
 			shownTexts.TryGetValue(t, out string before);

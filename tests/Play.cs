@@ -1,0 +1,48 @@
+// Runs the game through the example's host, as `dotnet run --project example` does, with saved
+// data in a temporary folder.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Play : IDisposable {
+	public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	readonly StringWriter output = new StringWriter();
+	public Host Host;
+
+	public Play() {
+		Directory.CreateDirectory(Data);
+		Application.platform = RuntimePlatform.Android;
+		Screen.width = 1920;
+		Screen.height = 1080;
+		UnityEngine.Random.InitState(1);
+	}
+
+	/// <summary>Launches the app (again) and runs the actions; returns what was printed since.</summary>
+	public string Launch(params string[] actions) {
+		output.GetStringBuilder().Clear();
+		Host = new Host(Data, output);
+		Host.Launch();
+		Do(actions);
+		return output.ToString();
+	}
+
+	public string Do(params string[] actions) {
+		int start = output.GetStringBuilder().Length;
+		foreach (string action in actions) Host.Do(action);
+		return output.ToString().Substring(start);
+	}
+
+	/// <summary>A returning player who has seen this version's tutorial, at the menu.</summary>
+	public string Returning(params string[] actions) {
+		Launch("wait 1");
+		return Launch(actions);
+	}
+
+	public string Shown(string name) => Host.Shown(name);
+	public int Pref(string key) => PlayerPrefs.GetInt(key);
+
+	public void Dispose() => Directory.Delete(Data, true);
+}
