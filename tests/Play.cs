@@ -37,7 +37,7 @@ public sealed class Play : IDisposable {
 
 	/// <summary>A returning player who has seen this version's tutorial, at the menu.</summary>
 	public string Returning(params string[] actions) {
-		Launch("wait 1");
+		Launch("wait 2");
 		return Launch(actions);
 	}
 
