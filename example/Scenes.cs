@@ -58,14 +58,16 @@ public partial class Host {
 		BallenaScript ballena = whale.AddComponent<BallenaScript>();
 		ballena.dragDistance = 100f;
 		ballena.bubble = New("Burbuja", whale.transform, typeof(SpriteRenderer), typeof(CircleCollider2D)).transform;
+		// The bonus rides on the enemy and updates before it, so it sees the enemy pass once.
+		GameObject bonus = New("Bonus", null, typeof(SpriteRenderer), typeof(BoxCollider2D));
 		GameObject enemy = New("BallenaEnemigo", null, typeof(SpriteRenderer), typeof(BoxCollider2D));
-		enemy.transform.position = new Vector3(12f, -2f, 0f);
+		enemy.transform.position = new Vector3(0f, -2f, 0f);
 		BallenaEnemigoScript enemyScript = enemy.AddComponent<BallenaEnemigoScript>();
 		enemyScript.tutorial1 = New("Tutorial1", enemy.transform, typeof(BoxCollider2D)).transform;
 		enemyScript.tutorial2 = New("Tutorial2", enemy.transform, typeof(BoxCollider2D)).transform;
 		ballena.ballenaEnemigo = enemy.transform;
-		GameObject bonus = New("Bonus", enemy.transform, typeof(SpriteRenderer), typeof(BoxCollider2D));
-		bonus.transform.localPosition = new Vector3(-4f, 3f, 0f);
+		bonus.transform.parent = enemy.transform;
+		bonus.transform.localPosition = new Vector3(0f, 3f, 0f);
 		bonus.AddComponent<BonusScript>().tutorialCollider3 = New("Tutorial3", bonus.transform, typeof(BoxCollider2D)).transform;
 		GameObject coin = New("Moneda", null, typeof(SpriteRenderer), typeof(CircleCollider2D));
 		coin.transform.position = new Vector3(20f, -2.18f, 0f);
@@ -79,6 +81,7 @@ public partial class Host {
 			mountains.montana = New("montana", mountains.transform, typeof(SpriteRenderer)).AddComponent<MontanaScript>().transform;
 		}
 		New("nube", New("clouds").AddComponent<NubesScript>().transform, typeof(SpriteRenderer)).AddComponent<NubeScript>();
+		New("sun", null, typeof(SpriteRenderer)).SetActive(false);
 		New("money", null, typeof(Rigidbody2D), typeof(SpriteRenderer));
 		PauseScript pause = New("pause").AddComponent<PauseScript>();
 		pause.home = Named("homeButton");
@@ -193,11 +196,10 @@ public partial class Host {
 		return Get(o, t);
 	}
 
-	/// <summary>A button's own text or icon (continueMoneyText of continueButton) goes under that button.</summary>
+	/// <summary>A button's or image's own text (continueMoneyText of continueButton, bonusTimeText of bonusImage) goes under it.</summary>
 	static Transform ParentOf(MonoBehaviour owner, string name) =>
-		owner.GetType().GetFields().Where(f => f.FieldType == typeof(Button) && f.Name.EndsWith("Button"))
-			.Select(f => f.Name.Substring(0, f.Name.Length - "Button".Length))
-			.Where(prefix => name.StartsWith(prefix) && Named(prefix + "Button") != null)
-			.OrderByDescending(prefix => prefix.Length)
-			.Select(prefix => Named(prefix + "Button").transform).FirstOrDefault() ?? owner.transform;
+		owner.GetType().GetFields().Select(f => f.Name).Where(f => f.EndsWith("Button") || f.EndsWith("Image"))
+			.Where(f => name.StartsWith(f.Substring(0, f.Length - (f.EndsWith("Image") ? 5 : 6))) && Named(f) != null)
+			.OrderByDescending(f => f.Length)
+			.Select(f => Named(f).transform).FirstOrDefault() ?? owner.transform;
 }

@@ -42,6 +42,27 @@ public sealed class Play : IDisposable {
 	}
 
 	public string Shown(string name) => Host.Shown(name);
+	public bool Visible(string name) => Host.Find(name)?.activeInHierarchy == true;
+
+	/// <summary>From the menu, plays rounds of one enemy pass each until NAME shows after a game over.</summary>
+	public bool RoundsUntil(string name, int rounds = 60) {
+		Do("tap startButton");
+		for (int i = 0; i < rounds; i++) {
+			Do("wait 3.5", "hit BallenaEnemigo", "wait 1");
+			if (Visible(name)) return true;
+			Do("tap startButton");
+		}
+		return false;
+	}
+
+	/// <summary>Waits in steps of a tenth of a second until the condition holds; false after the bound.</summary>
+	public bool WaitFor(Func<bool> condition, float seconds = 300f) {
+		for (float t = 0; t < seconds; t += 0.1f) {
+			if (condition()) return true;
+			Do("wait 0.1");
+		}
+		return condition();
+	}
 	public int Pref(string key) => PlayerPrefs.GetInt(key);
 
 	public void Dispose() => Directory.Delete(Data, true);
