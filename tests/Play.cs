@@ -42,13 +42,16 @@ public sealed class Play : IDisposable {
 	}
 
 	public string Shown(string name) => Host.Shown(name);
+	/// <summary>All printed since the last launch.</summary>
+	public string Log => output.ToString();
 	public bool Visible(string name) => Host.Find(name)?.activeInHierarchy == true;
 
-	/// <summary>From the menu, plays rounds of one enemy pass each until NAME shows after a game over.</summary>
-	public bool RoundsUntil(string name, int rounds = 60) {
+	/// <summary>From the menu, plays rounds of some enemy passes each until NAME shows after a game over.</summary>
+	public bool RoundsUntil(string name, int passes = 1, int rounds = 60) {
 		Do("tap startButton");
 		for (int i = 0; i < rounds; i++) {
-			Do("wait 3.5", "hit BallenaEnemigo", "wait 1");
+			// The enemy first passes after 2.5 s, then every 5.83 s.
+			Do("wait " + (3 + (passes - 1) * 5.834f).ToString(System.Globalization.CultureInfo.InvariantCulture), "hit BallenaEnemigo", "wait 1");
 			if (Visible(name)) return true;
 			Do("tap startButton");
 		}
