@@ -119,7 +119,7 @@ public class OfferTests {
 		Assert.Equal("Thanks!", play.Shown("rateUsText"));
 		Assert.Equal(50, play.Pref("MONEY"));
 		Assert.Equal(1, play.Pref("RATE1.0"));
-		Assert.False(play.RoundsUntil("rateUsButton", 30));
+		Assert.False(play.RoundsUntil("rateUsButton", 1, 30));
 	}
 
 	[Fact]
