@@ -9,8 +9,8 @@ using UnityEngine;
 
 namespace OnePF {
 
-	public enum SearchStrategy { INSTALLER, BEST_FIT, INSTALLER_THEN_BEST_FIT }
-	public enum OptionsVerifyMode { VERIFY_EVERYTHING, VERIFY_SKUS, VERIFY_ONLY_KNOWN }
+	public enum SearchStrategy { INSTALLER_THEN_BEST_FIT }
+	public enum OptionsVerifyMode { VERIFY_EVERYTHING }
 
 	public class Options {
 		public bool checkInventory;

@@ -72,8 +72,8 @@ namespace UnityEngine {
 		public static float timeScale = 1f;
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, tvOS, LinuxPlayer }
-	public enum SystemLanguage { English, Spanish, French, German, Italian, Portuguese, Unknown }
+	public enum RuntimePlatform { Android, IPhonePlayer, tvOS }
+	public enum SystemLanguage { English, Spanish }
 
 	public static class Application {
 		public static int targetFrameRate;

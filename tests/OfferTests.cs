@@ -4,14 +4,10 @@ using UnityEngine.UI;
 using Xunit;
 
 public class OfferTests {
-	static Play Returning(float multiplier, int money) {
-		Play play = new Play();
-		play.Returning("wait 2");
+	static Play Returning(float multiplier, int money) => Play.AtMenu(() => {
 		PlayerPrefs.SetFloat("MULTIPLIER", multiplier);
 		PlayerPrefs.SetInt("MONEY", money);
-		play.Launch("wait 2");
-		return play;
-	}
+	});
 
 	[Fact]
 	public void Job22_ContinueWithCoinsPaysAndPlaysOnOrOpensTheQuickShop() {
@@ -84,7 +80,8 @@ public class OfferTests {
 		Assert.Equal(50, play.Pref("MONEY"));
 		Assert.Equal("Next gift in 8h", play.Shown("giftText"));
 		Assert.StartsWith("cannot tap giftButton", play.Do("tap giftButton"));
-		Assert.Equal(DateTime.Now.AddHours(8).Hour, play.Pref("GIFT_HOUR"));
+		DateTime next = new DateTime(play.Pref("GIFT_YEAR"), play.Pref("GIFT_MONTH"), play.Pref("GIFT_DAY"), play.Pref("GIFT_HOUR"), play.Pref("GIFT_MINUTES"), 0);
+		Assert.InRange(next - DateTime.Now, TimeSpan.FromHours(7.9), TimeSpan.FromHours(8));
 		play.Do("tap startButton", "hit BallenaEnemigo", "wait 1");
 		Assert.True(play.RoundsUntil("giftButton"));
 		Assert.StartsWith("Gift in 7H:5", play.Shown("giftText"));

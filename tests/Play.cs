@@ -35,6 +35,15 @@ public sealed class Play : IDisposable {
 		return output.ToString().Substring(start);
 	}
 
+	/// <summary>A returning player at the menu, launched again after the setup writes its saved data.</summary>
+	public static Play AtMenu(Action saved) {
+		Play play = new Play();
+		play.Returning("wait 2");
+		saved();
+		play.Launch("wait 2");
+		return play;
+	}
+
 	/// <summary>A returning player who has seen this version's tutorial, at the menu.</summary>
 	public string Returning(params string[] actions) {
 		Launch("wait 2");

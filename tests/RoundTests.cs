@@ -9,10 +9,7 @@ public class RoundTests {
 
 	[Fact]
 	public void Job15_EnemiesPassingCountTimesTheMultiplierAndSwipesMoveTheWhale() {
-		using Play play = new Play();
-		play.Returning("wait 2");
-		PlayerPrefs.SetFloat("MULTIPLIER", 2f);
-		play.Launch("wait 2");
+		using Play play = Play.AtMenu(() => PlayerPrefs.SetFloat("MULTIPLIER", 2f));
 		Assert.DoesNotContain("[sound] Ballena", play.Do("swipe up"));
 		float waves = play.Host.Find("olas1").transform.position.x;
 		play.Do("tap startButton", "wait 9");
@@ -25,10 +22,8 @@ public class RoundTests {
 
 	[Fact]
 	public void Job16_LevelThresholdsCountTheMultipliedScore() {
-		using Play play = new Play();
-		play.Returning("wait 2");
-		PlayerPrefs.SetFloat("MULTIPLIER", 60f);
-		play.Launch("wait 2", "tap startButton", "wait 3");
+		using Play play = Play.AtMenu(() => PlayerPrefs.SetFloat("MULTIPLIER", 60f));
+		play.Do("tap startButton", "wait 3");
 		Assert.Equal("60", play.Shown("scoreText"));
 		Assert.Null(play.Shown("newLevelText"));
 		play.Do("wait 6");
@@ -47,10 +42,8 @@ public class RoundTests {
 
 	[Fact]
 	public void Job17_PassingTheBestByOneShowsTheNewRecord() {
-		using Play play = new Play();
-		play.Returning("wait 2");
-		PlayerPrefs.SetInt("MAX_SCORE", 1);
-		play.Launch("wait 2", "tap startButton", "wait 3");
+		using Play play = Play.AtMenu(() => PlayerPrefs.SetInt("MAX_SCORE", 1));
+		play.Do("tap startButton", "wait 3");
 		Assert.Null(play.Shown("player"));
 		string output = play.Do("wait 6");
 		Assert.Equal("New record: 2!", play.Shown("player"));
@@ -71,10 +64,8 @@ public class RoundTests {
 
 	[Fact]
 	public void Job19_ABonusIsTakenOnlyWhileSpeedingUpAndEndsAfterItsCountdown() {
-		using Play play = new Play();
-		play.Returning("wait 2");
-		PlayerPrefs.SetInt("MAX_SCORE", 50);
-		play.Launch("wait 2", "tap startButton", "wait 1.5");
+		using Play play = Play.AtMenu(() => PlayerPrefs.SetInt("MAX_SCORE", 50));
+		play.Do("tap startButton", "wait 1.5");
 		Assert.True(play.WaitFor(() => Collides(play, "Bonus") && play.Host.Find("Bonus").GetComponent<SpriteRenderer>().sprite.name != "bonus1"));
 		play.Do("hit Bonus");
 		Assert.Null(play.Shown("bonusTimeText"));
@@ -88,10 +79,8 @@ public class RoundTests {
 
 	[Fact]
 	public void TheShieldAbsorbsOneHit() {
-		using Play play = new Play();
-		play.Returning("wait 2");
-		PlayerPrefs.SetInt("MAX_SCORE", 50);
-		play.Launch("wait 2", "tap startButton", "wait 1.5");
+		using Play play = Play.AtMenu(() => PlayerPrefs.SetInt("MAX_SCORE", 50));
+		play.Do("tap startButton", "wait 1.5");
 		Assert.True(play.WaitFor(() => Collides(play, "Bonus") && play.Host.Find("Bonus").GetComponent<SpriteRenderer>().sprite.name == "bonus1", 600f));
 		play.Do("swipe right", "hit Bonus");
 		Assert.True(play.Visible("Burbuja"));

@@ -10,15 +10,11 @@ public class ShopTests {
 	static void StorePays(string sku) => ((Action<Purchase>)typeof(OpenIABEventManager)
 		.GetField("purchaseSucceededEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Invoke(new Purchase { Sku = sku });
 
-	static Play AtMenu(int money = 0, int level = 1, string whales = "0") {
-		Play play = new Play();
-		play.Returning("wait 2");
+	static Play AtMenu(int money = 0, int level = 1, string whales = "0") => Play.AtMenu(() => {
 		PlayerPrefs.SetInt("MONEY", money);
 		PlayerPrefs.SetInt("LEVEL", level);
 		PlayerPrefs.SetString("WHALES", whales);
-		play.Launch("wait 2");
-		return play;
-	}
+	});
 
 	static string Sprite(Play play, string name) => play.Host.Find(name).GetComponent<SpriteRenderer>().sprite.name;
 
