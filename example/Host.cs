@@ -15,7 +15,7 @@ public partial class Host {
 	readonly TextWriter output;
 	readonly Dictionary<Text, string> shownTexts = new Dictionary<Text, string>();
 	readonly HashSet<Button> shownButtons = new HashSet<Button>();
-	bool loaded;
+	bool loaded, screenShown;
 
 	public Host(string dataPath, TextWriter output) {
 		this.dataPath = dataPath;
@@ -26,6 +26,7 @@ public partial class Host {
 	public void Launch() {
 		Engine.Reset();
 		Engine.Out = output;
+		screenShown = false;
 		Application.persistentDataPath = dataPath;
 		foreach (FieldInfo f in typeof(GameControllerScript).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
 			if (!f.IsLiteral && !f.IsInitOnly && !f.FieldType.ContainsGenericParameters) f.SetValue(null, null);
@@ -153,6 +154,11 @@ public partial class Host {
 		while (loaded) {
 			loaded = false;
 			Engine.Frame();
+		}
+		if (!screenShown && Find("CameraSize") != null) {
+			screenShown = true;
+			Vector2 reference = Find("Canvas").GetComponent<CanvasScaler>().referenceResolution;
+			output.WriteLine(FormattableString.Invariant($"[screen] camera {Find("camera").GetComponent<Camera>().orthographicSize}, canvas {reference.x}x{reference.y}"));
 		}
 		foreach (Text t in Texts()) {
 			string now = ShownText(t);

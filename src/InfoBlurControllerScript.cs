@@ -110,14 +110,14 @@ public class InfoBlurControllerScript : MonoBehaviour
         this.leaderboardButton.GetComponent<Button>().onClick.AddListener(delegate
         {
             sound.Play();
-            GooglePlayServicesUtil.ShowLeaderboard("LEADERBOARD_ID_1");
+            GooglePlayServicesUtil.ShowLeaderboard(Constants.ANDROID_LEADERBOARD_HIGH_SCORES);
         });
 
         // Función leaderboard2
         this.leaderboard2Button.GetComponent<Button>().onClick.AddListener(delegate
         {
             sound.Play();
-            GooglePlayServicesUtil.ShowLeaderboard("LEADERBOARD_ID_2");
+            GooglePlayServicesUtil.ShowLeaderboard(Constants.ANDROID_LEADERBOARD_CRASHES);
         });
 
         // Función achievements

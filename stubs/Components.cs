@@ -1,7 +1,7 @@
 // Stand-in for Unity's built-in components, each with plain state: Transform (positions follow the
 // parent), RectTransform, Camera, renderers, audio (a played source prints a line unless the
 // volume is 0), 2D colliders and rigidbodies (no physics), Animator with placeholder animation
-// data, and Texture2D (its PNG encoded by the BigGustave package).
+// data (each trigger set prints a line), and Texture2D (its PNG encoded by the BigGustave package).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -163,6 +163,7 @@ namespace UnityEngine {
 		public void SetInteger(string name, int value) => parameters[name] = value;
 
 		public void SetTrigger(string name) {
+			Engine.Log("[animation] " + gameObject.name + " " + name);
 			parameters[name] = true;
 			if (controller != null && controller.triggers.TryGetValue(name, out var next)) {
 				state = next.state;

@@ -69,21 +69,21 @@ public class MenuTests {
 	[Fact]
 	public void Job10_InfoPanelOpensClosesAndShowsTheServices() {
 		using Play play = new Play();
-		play.Returning("wait 2", "tap settingsButton");
+		play.Returning("wait 2", "tap startButton", "wait 8", "hit BallenaEnemigo", "wait 3", "tap settingsButton");
 		string open = play.Do("tap infoButton", "wait 0.1");
 		Assert.Equal("Developed by", play.Shown("developedByText"));
 		Assert.Contains("maxScoreText: (hidden)", open);
-		Assert.Contains("[services] leaderboard LEADERBOARD_ID_1", play.Do("tap leaderboardButton"));
-		Assert.Contains("[services] leaderboard LEADERBOARD_ID_2", play.Do("tap leaderboard2Button"));
+		Assert.Contains("[services] leaderboard YOUR_LEADERBOARD_HIGH_SCORES_ID: YOUR_LEADERBOARD_HIGH_SCORES_ID 1", play.Do("tap leaderboardButton"));
+		Assert.Contains("[services] leaderboard YOUR_LEADERBOARD_CRASHES_ID: YOUR_LEADERBOARD_CRASHES_ID 1", play.Do("tap leaderboard2Button"));
 		Assert.Contains("[services] achievements", play.Do("tap achievementsButton"));
 		play.Do("tap deleteButton", "tap deleteNoButton");
 		Assert.Null(play.Shown("deleteText"));
 		play.Do("tap backButton", "wait 0.2");
 		Assert.Null(play.Shown("developedByText"));
-		Assert.Equal("0", play.Shown("maxScoreText"));
+		Assert.Equal("1", play.Shown("maxScoreText"));
 		play.Do("tap settingsButton", "tap infoButton", "wait 0.1", "key escape", "wait 0.2");
 		Assert.Null(play.Shown("developedByText"));
-		Assert.Equal("0", play.Shown("maxScoreText"));
+		Assert.Equal("1", play.Shown("maxScoreText"));
 	}
 
 	[Fact]
