@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -389,16 +390,21 @@ public class GameControllerScript : MonoBehaviour{
 			GooglePlayServicesUtil.ShowLeaderboard();
 		});
 
-		twitterButton.GetComponent<Button>().onClick.AddListener( () => {
+		twitterButton.GetComponent<Button>().onClick.AddListener( () => StartCoroutine (ShareOnTwitter ()) );
+
+		// The frame buffer can only be read once the frame is drawn.
+		IEnumerator ShareOnTwitter () {
 			
 			//Button sound
 			playSound.Play();
+			yield return new WaitForEndOfFrame ();
 			
 			//Get score APP
 			Texture2D image_twitter = new Texture2D (Screen.width, Screen.height);
 			image_twitter.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
 			image_twitter.Apply ();
 			byte[] bytes = image_twitter.EncodeToPNG ();
+			Destroy (image_twitter);
 
 			// Save TweetMessage
 			File.WriteAllBytes (Application.persistentDataPath + "/TwitterImage.png", bytes);
@@ -421,9 +427,11 @@ public class GameControllerScript : MonoBehaviour{
 					javaPlugin = javaClass.CallStatic<AndroidJavaObject>("instance");
 					javaPlugin.Call ("setContext", activity);  //set the activity context
 					javaPlugin.Call ("PostImageOnTwitter", ImagePath, shareMessage);  // Send Image and Text to twitter
+					javaPlugin.Dispose ();
 				}
 			}
-		});
+			activity.Dispose ();
+		}
 
 		settingsButton.GetComponent<Button>().onClick.AddListener( () => {
 			//Select button sound

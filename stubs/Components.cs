@@ -73,8 +73,9 @@ namespace UnityEngine {
 			pixels = new Color[width * height];
 		}
 
-		/// <summary>No renderer: the screen shows the main camera's background colour.</summary>
+		/// <summary>No renderer: the screen shows the main camera's background colour. Outside the end of a frame nothing is read.</summary>
 		public void ReadPixels(Rect source, int destX, int destY) {
+			if (!Engine.drawn) { Engine.Log("[error] ReadPixels outside the end of a frame"); return; }
 			Color screen = Camera.main != null ? Camera.main.backgroundColor : Color.clear;
 			for (int y = 0; y < (int)source.height && y + destY < height; y++)
 				for (int x = 0; x < (int)source.width && x + destX < width; x++)

@@ -114,9 +114,13 @@ public class MenuTests {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		PlayerPrefs.SetInt("MAX_SCORE", 17);
+		play.Host.Find("camera").GetComponent<Camera>().backgroundColor = new Color32(209, 238, 234, 255);
 		string output = play.Do("tap twitterButton");
 		byte[] png = File.ReadAllBytes(Path.Combine(play.Data, "TwitterImage.png"));
 		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+		// The screenshot shows the screen: the camera's background, read once the frame is drawn.
+		BigGustave.Pixel pixel = BigGustave.Png.Open(png).GetPixel(0, 0);
+		Assert.Equal((209, 238, 234, 255), (pixel.R, pixel.G, pixel.B, pixel.A));
 		Assert.Contains("PostImageOnTwitter(" + play.Data + "/TwitterImage.png, My best score is 17 points! Can you beat it? Android https://play.google.com/", output);
 	}
 
