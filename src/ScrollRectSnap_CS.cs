@@ -141,6 +141,12 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 		int level = CustomPlayerPrefs.GetInt ("LEVEL");
 		// LEVEL 0, the unset value, counts as level 1.
 		currentLevel = level == 0 ? 1 : level;
+
+		// Opening on slot 1, where the highlight starts, is no change for Update, so it is selected here.
+		if (initialPosition == currentPostion) {
+			minButtonNum = initialPosition;
+			SetSelected (false);
+		}
 	}
 
 	void Update () {

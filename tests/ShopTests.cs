@@ -98,6 +98,10 @@ public class ShopTests {
 		Assert.Equal("Locked", play.Shown("unlockText"));
 		Assert.Equal("2", play.Shown("buyMoneyText"));
 		Assert.Equal("x1.0", play.Shown("totalMultiplierText"));
+		// Whale 0, in slot 1, is selected at once too.
+		PlayerPrefs.SetInt("WHALE_SELECTED", 0);
+		play.Do("key escape", "wait 0.2", "tap whaleButton", "wait 1");
+		Assert.Equal("sprites0", play.Host.Find("cartelTienda").GetComponent<SpriteRenderer>().sprite?.name);
 	}
 
 	[Fact]
