@@ -96,7 +96,8 @@ public class QuickShopControllerScript : MonoBehaviour
         // Guarda nuevo dinero en preferencias
         CustomPlayerPrefs.SetInt("MONEY", this.finalMoney);
 
-        // Llama a la función
+        // Llama a la función, una sola vez aunque ya esté sumando
+        CancelInvoke("IncrementTotalMoney");
         InvokeRepeating("IncrementTotalMoney", 0.2f, 0.01f);
 
         // Active animación
@@ -138,14 +139,14 @@ public class QuickShopControllerScript : MonoBehaviour
                 this.finalMoney = this.money + 100;
                 StartIncrementTotalMoney();
                 OpenIAB.consumeProduct(purchase);
-                return;
+                break;
 
             // Aumenta el dinero
             case "silver_money_pack":
                 this.finalMoney = this.money + 300;
                 StartIncrementTotalMoney();
                 OpenIAB.consumeProduct(purchase);
-                return;
+                break;
 
             // Aumenta el dinero
             case "gold_money_pack":

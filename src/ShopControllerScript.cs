@@ -192,7 +192,8 @@ public class ShopControllerScript : MonoBehaviour
         // Guarda nuevo dinero en preferencias
         CustomPlayerPrefs.SetInt("MONEY", this.finalMoney);
 
-        // Llama a la función
+        // Llama a la función, una sola vez aunque ya esté sumando
+        CancelInvoke("IncrementTotalMoney");
         InvokeRepeating("IncrementTotalMoney", 0.2f, 0.01f);
 
         // Active animación
@@ -231,21 +232,21 @@ public class ShopControllerScript : MonoBehaviour
         {
             // Aumenta el dinero
             case "bronze_money_pack":
-                this.finalMoney = this.money + 100;
+                this.finalMoney = CustomPlayerPrefs.GetInt("MONEY") + 100;
                 StartIncrementTotalMoney();
                 OpenIAB.consumeProduct(purchase);
-                return;
+                break;
 
             // Aumenta el dinero
             case "silver_money_pack":
-                this.finalMoney = this.money + 300;
+                this.finalMoney = CustomPlayerPrefs.GetInt("MONEY") + 300;
                 StartIncrementTotalMoney();
                 OpenIAB.consumeProduct(purchase);
-                return;
+                break;
 
             // Aumenta el dinero
             case "gold_money_pack":
-                this.finalMoney = this.money + 1000;
+                this.finalMoney = CustomPlayerPrefs.GetInt("MONEY") + 1000;
                 StartIncrementTotalMoney();
                 OpenIAB.consumeProduct(purchase);
                 break;
