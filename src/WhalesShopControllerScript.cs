@@ -71,10 +71,10 @@ public class WhalesShopControllerScript : MonoBehaviour {
 	}
 
 	void BuyButtonAction(){
-		if(panel.BuyAvailable() && money >= panel.GetCurrentPrice()){
+		if(panel.BuyAvailable() && CustomPlayerPrefs.GetInt("MONEY") >= panel.GetCurrentPrice()){
 			panel.SetSelected(true);
 			fade.Restart(5f);
-			finalMoney = money - panel.GetCurrentPrice();
+			finalMoney = CustomPlayerPrefs.GetInt("MONEY") - panel.GetCurrentPrice();
 			StartDecrementTotalMoney();
 		}else{
 			buyButton.gameObject.GetComponent<Animator>().SetTrigger("nomoney");
@@ -91,6 +91,7 @@ public class WhalesShopControllerScript : MonoBehaviour {
 	/// </summary>
 	void StartDecrementTotalMoney(){
 		CustomPlayerPrefs.SetInt ("MONEY", finalMoney);
+		CancelInvoke("DecrementTotalMoney");
 		InvokeRepeating("DecrementTotalMoney", 0.2f, 0.01f);
 		sound.pitch = 10f;
 		sound.loop = true;

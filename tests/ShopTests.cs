@@ -50,6 +50,13 @@ public class ShopTests {
 		play.Do("wait 18");
 		Assert.Equal("1020", play.Shown("moneyText"));
 		Assert.Equal(1020, play.Pref("MONEY"));
+		// A second pack paid while the first still counts up adds to the saved coins, not the shown ones.
+		StorePays("bronze_money_pack");
+		play.Do("wait 0.5");
+		StorePays("silver_money_pack");
+		play.Do("wait 8");
+		Assert.Equal(1420, play.Pref("MONEY"));
+		Assert.Equal("1420", play.Shown("moneyText"));
 		play.Do("tap adsButton");
 		StorePays("remove_ads");
 		play.Do("wait 0.1");
@@ -153,6 +160,12 @@ public class ShopTests {
 		play.Do("drag 2", "wait 1", "tap buyButton", "wait 1");
 		Assert.Equal(50, play.Pref("MONEY"));
 		Assert.Equal("0,2", PlayerPrefs.GetString("WHALES"));
+		// While the coins still count down, the saved coins decide: 250 buy whale 1 (100), not then whale 3 (200).
+		PlayerPrefs.SetInt("MONEY", 250);
+		play.Do("key escape", "wait 0.2", "tap whaleButton", "drag 2", "wait 1", "tap buyButton", "drag 4", "tap buyButton", "wait 3");
+		Assert.Equal(150, play.Pref("MONEY"));
+		Assert.Equal("150", play.Shown("moneyText"));
+		Assert.Equal("0,2,1", PlayerPrefs.GetString("WHALES"));
 	}
 
 	[Fact]
