@@ -159,6 +159,7 @@ public partial class Host {
 		c.gameObject = o;
 		o.components.Add(c);
 		if (c is Image image) image.sprite = new Sprite(o.name);
+		if (c is SceneFade fade) fade.speed = 2f;
 		return c;
 	}
 

@@ -41,8 +41,10 @@ public class GanarMonedasScript : MonoBehaviour {
 
 	public void StartAnimation(){
 		gameObject.SetActive(true);
-		// A fresh list on each start stops earlier coins from being tracked.
-		moneyList = new ArrayList();
+		// Coins still falling from an earlier start stay tracked until they leave the screen.
+		if (moneyList == null) {
+			moneyList = new ArrayList();
+		}
 		InvokeRepeating("CreateMoney", 0f, 0.05f);
 		sound.pitch = 5f;
 		sound.loop = true;

@@ -35,6 +35,8 @@ public class SceneFade : MonoBehaviour {
 	
 	public void Restart(float speed) {
 		this.speed = speed;
+		// Fades again from opaque, also once the scene's own fade has left the fader clear.
+		screenFader.color = new Color (screenFader.color.r, screenFader.color.g, screenFader.color.b, 1f);
 		screenFader.enabled = true;
 		sceneStarting = true;
 	}

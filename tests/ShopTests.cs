@@ -148,9 +148,14 @@ public class ShopTests {
 	[Fact]
 	public void Job33_BuyingAWhaleSpendsCoinsAndRaisesTheMultiplier() {
 		using Play play = AtMenu(money: 150);
-		play.Do("tap whaleButton", "drag 3", "wait 1");
+		play.Do("tap whaleButton", "drag 3", "wait 3");
 		Assert.Equal("100", play.Shown("buyMoneyText"));
-		string buy = play.Do("tap buyButton", "wait 2");
+		// The fader, gone since the scene's fade ended, shows again.
+		Image fader = play.Host.Find("screenFader").GetComponent<Image>();
+		Assert.False(fader.enabled);
+		string buy = play.Do("tap buyButton", "wait 0.1");
+		Assert.True(fader.enabled && fader.color.a > 0.5f);
+		buy += play.Do("wait 2");
 		Assert.Contains("[analytics] WhalePurchase whale=2", buy);
 		Assert.Equal("50", play.Shown("moneyText"));
 		Assert.Equal(50, play.Pref("MONEY"));
