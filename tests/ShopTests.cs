@@ -108,7 +108,7 @@ public class ShopTests {
 		// Whale 0, in slot 1, is selected at once too.
 		PlayerPrefs.SetInt("WHALE_SELECTED", 0);
 		play.Do("key escape", "wait 0.2", "tap whaleButton", "wait 1");
-		Assert.Equal("sprites0", play.Host.Find("cartelTienda").GetComponent<SpriteRenderer>().sprite?.name);
+		Assert.Equal("sprites0", Sprite(play, "cartelTienda"));
 	}
 
 	[Fact]
