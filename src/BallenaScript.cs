@@ -251,7 +251,7 @@ public class BallenaScript : MonoBehaviour {
 		}
 		//Activate Splash
 		if(collision.gameObject.name.Equals("Olas")) {
-			newSplash = Instantiate(splash,new Vector3(splash.position.x,splash.position.y,splash.position.z), splash.rotation) as Transform;
+			newSplash = Instantiate(splash,splash.position, splash.rotation);
 			newSplash.localScale = new Vector3(0.75f,0.75f,1.0f);
 			newSplash.gameObject.SetActive(true);
 			newSplash.GetComponent<Animator>().SetBool("stop", true);

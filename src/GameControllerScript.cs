@@ -716,7 +716,6 @@ public class GameControllerScript : MonoBehaviour{
 						}else{
 							System.TimeSpan ts = giftDate.Subtract(current);
 							int giftHour = ts.Hours;
-							ts = giftDate.Subtract(current);
 							int giftMinutes = ts.Minutes;
 							giftButton.gameObject.SetActive(true);
 							giftButton.GetComponent<Image>().sprite = blueButtonSprite;

@@ -62,7 +62,7 @@ public class GanarMonedasScript : MonoBehaviour {
 	void CreateMoney(){
 		// 20 coins per second, each at a random x within half a camera width either side of the
 		// template.
-		Transform newMoney = Instantiate(money, new Vector3(money.position.x + UnityEngine.Random.Range(-screenWidth, screenWidth), money.position.y, money.position.z), Quaternion.identity) as Transform;
+		Transform newMoney = Instantiate(money, new Vector3(money.position.x + UnityEngine.Random.Range(-screenWidth, screenWidth), money.position.y, money.position.z), Quaternion.identity);
 		newMoney.GetComponent<Rigidbody2D>().gravityScale = 1f;
 		newMoney.parent = transform.parent;
 		moneyList.Add(newMoney);

@@ -68,9 +68,9 @@ public class QuickShopControllerScript : MonoBehaviour
         // Modifica textos de boton comprar
         if (dictionarySku.Count == 4)
         {
-            this.bronzeMoneyText.text = dictionarySku["bronze_money_pack"].ToString();
-            this.silverMoneyText.text = dictionarySku["silver_money_pack"].ToString();
-            this.goldMoneyText.text = dictionarySku["gold_money_pack"].ToString();
+            this.bronzeMoneyText.text = dictionarySku["bronze_money_pack"];
+            this.silverMoneyText.text = dictionarySku["silver_money_pack"];
+            this.goldMoneyText.text = dictionarySku["gold_money_pack"];
         }
         else
         {

@@ -134,9 +134,9 @@ public class ShopControllerScript : MonoBehaviour
         // Modifica textos de boton comprar
         if (dictionarySku.Count == 4)
         {
-            this.bronzeMoneyText.text = dictionarySku["bronze_money_pack"].ToString();
-            this.silverMoneyText.text = dictionarySku["silver_money_pack"].ToString();
-            this.goldMoneyText.text = dictionarySku["gold_money_pack"].ToString();
+            this.bronzeMoneyText.text = dictionarySku["bronze_money_pack"];
+            this.silverMoneyText.text = dictionarySku["silver_money_pack"];
+            this.goldMoneyText.text = dictionarySku["gold_money_pack"];
             if (CustomPlayerPrefs.GetInt("REMOVE_ADS") == 1)
             {
                 this.adsMoneyText.text = languageManager.GetTextValue("purchased");
@@ -144,7 +144,7 @@ public class ShopControllerScript : MonoBehaviour
             }
             else
             {
-                this.adsMoneyText.text = dictionarySku["remove_ads"].ToString();
+                this.adsMoneyText.text = dictionarySku["remove_ads"];
             }
         }
         else

@@ -185,7 +185,6 @@ public class SplashControllerScript : MonoBehaviour {
 		foreach (Feature feature in offer.Features)
 		{
 			string reference = feature.Reference;
-			string num = feature.Value;
 
 			if (reference == "NO_ADS") {
 				batchNoAds = true;

@@ -17,7 +17,6 @@ namespace Batch {
 
 	public class Feature {
 		public string Reference;
-		public string Value;
 	}
 
 	public class Resource {
@@ -55,7 +54,7 @@ namespace Batch {
 				string[] parts = (line + "|").Split('|');
 				Offer offer = new Offer();
 				foreach (string f in parts[0].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
-					offer.Features.Add(new Feature { Reference = f.Split('=')[0], Value = f.Contains('=') ? f.Split('=')[1] : string.Empty });
+					offer.Features.Add(new Feature { Reference = f });
 				foreach (string r in parts[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 					offer.Resources.Add(new Resource { Reference = r.Split('=')[0], Quantity = int.Parse(r.Split('=')[1]) });
 				Engine.Log("[batch] offer redeemed: " + line.Trim());
