@@ -50,7 +50,7 @@ public class MonedaScript : MonoBehaviour {
 			if(showAlways){
 				sprite.enabled = true;
 				circleCollider.enabled = true;
-				transform.position = new Vector3(margin, -2.18f, transform.position.z);
+				transform.position = new Vector3(margin, Constants.MONEY_MIDDLE_POS, transform.position.z);
 			}else{
 				if(appear == 0){
 					sprite.enabled = true;
@@ -64,16 +64,16 @@ public class MonedaScript : MonoBehaviour {
 				int position = UnityEngine.Random.Range(0, 3);
 				switch (position) {
 					case 0:
-						transform.position = new Vector3(margin, -4f, transform.position.z);
+						transform.position = new Vector3(margin, Constants.MONEY_BOTTOM_POS, transform.position.z);
 						break;
 					case 1:
-						transform.position = new Vector3(margin, -2.18f, transform.position.z);
+						transform.position = new Vector3(margin, Constants.MONEY_MIDDLE_POS, transform.position.z);
 						break;
 					case 2:
-						transform.position = new Vector3(margin, 1.5f, transform.position.z);
+						transform.position = new Vector3(margin, Constants.MONEY_TOP_POS, transform.position.z);
 						break;
 					default:
-						transform.position = new Vector3(margin, -2.18f, transform.position.z);
+						transform.position = new Vector3(margin, Constants.MONEY_MIDDLE_POS, transform.position.z);
 						break;
 				}
 			}
