@@ -613,13 +613,13 @@ public class GameControllerScript : MonoBehaviour{
 				multiplierSmallText.transform.parent.gameObject.SetActive(false);
 				newLevelText.gameObject.SetActive(false);
 
-				//Get cash
-				int cash = CustomPlayerPrefs.GetInt("MAX_CRASHES");
-				cash++;
-				CustomPlayerPrefs.SetInt("MAX_CRASHES", cash);
+				//Count crashes
+				int crashes = CustomPlayerPrefs.GetInt("MAX_CRASHES");
+				crashes++;
+				CustomPlayerPrefs.SetInt("MAX_CRASHES", crashes);
 				//Leaderbpoard:
 				int maxScore = CustomPlayerPrefs.GetInt("MAX_SCORE");
-				GooglePlayServicesUtil.SetScore (maxScore, cash);
+				GooglePlayServicesUtil.SetScore (maxScore, crashes);
 
 				//Logros records
 				if (finalScore >= 50){
@@ -822,7 +822,7 @@ public class GameControllerScript : MonoBehaviour{
 				                      {
 					{"points", finalScore},
 					{"coins", money},
-					{"cashes", cash}
+					{"cashes", crashes}
 				});
 			}
 		}

@@ -17,9 +17,9 @@ public class MontanasScript : MonoBehaviour {
 		// at this speed.
 		int repetitions = UnityEngine.Random.Range(10, 20);
 		for(int i = 1; i <= repetitions; i++){
-			Transform handi = Instantiate(montana, new Vector3(montana.transform.position.x + i * 5, montana.transform.position.y, montana.transform.position.z), Quaternion.identity);
-			handi.GetComponent<MontanaScript>().speed = new Vector3(speed, 0, 0);
-			handi.transform.parent = transform;
+			Transform copy = Instantiate(montana, new Vector3(montana.transform.position.x + i * 5, montana.transform.position.y, montana.transform.position.z), Quaternion.identity);
+			copy.GetComponent<MontanaScript>().speed = new Vector3(speed, 0, 0);
+			copy.transform.parent = transform;
 		}
 	}
 

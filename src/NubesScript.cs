@@ -23,8 +23,8 @@ public class NubesScript : MonoBehaviour
 			float x = Random.Range(-1f, 1f);
 			y = Random.Range(-1f, 1f);			
 			z = Random.Range(-1, 2);
-			Transform e = Instantiate(nube, new Vector3(nube.transform.position.x + speed * x * i + 2, nube.transform.position.y + y, z), Quaternion.identity);
-			e.transform.parent = transform;
+			Transform copy = Instantiate(nube, new Vector3(nube.transform.position.x + speed * x * i + 2, nube.transform.position.y + y, z), Quaternion.identity);
+			copy.transform.parent = transform;
 		}
 	}
 	

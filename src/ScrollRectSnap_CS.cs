@@ -42,7 +42,7 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 	private int bttnLength;
 
 	/// Current whale show up in the screen
-	private int currentPostion;
+	private int currentPosition;
 
 	/// Initial Whale position
 	private int initialPosition;
@@ -84,7 +84,7 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 		distance = new float[bttnLength];
 		distReposition = new float[bttnLength];
 
-		currentPostion = 1;
+		currentPosition = 1;
 
 		/// GET INITIAL WHALE POSITION ///
 		int whaId = PlayerPrefs.GetInt ("NEW_WHALE_BUTTON");
@@ -143,7 +143,7 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 		currentLevel = level == 0 ? 1 : level;
 
 		// Opening on slot 1, where the highlight starts, is no change for Update, so it is selected here.
-		if (initialPosition == currentPostion) {
+		if (initialPosition == currentPosition) {
 			minButtonNum = initialPosition;
 			SetSelected (false);
 		}
@@ -176,7 +176,7 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 
 			// Selection only changes once dragging has stopped, so a drag across several whales
 			// plays one select sound after release.
-			if (currentPostion != minButtonNum) {
+			if (currentPosition != minButtonNum) {
 				SetSelected (false);
 				if (!selectSound.isPlaying) {
 					selectSound.Play ();
@@ -213,15 +213,15 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 	/// highlight and refreshes the buttons.
 	/// </summary>
 	public void SetSelected(bool buy) {
-		elements [currentPostion].GetComponent<Animator> ().SetBool ("animate", false);
+		elements [currentPosition].GetComponent<Animator> ().SetBool ("animate", false);
 		elements [minButtonNum].GetComponent<Animator> ().SetBool ("animate", true);
-		currentPostion = minButtonNum;
+		currentPosition = minButtonNum;
 
-		if (currentPostion <= 0) {
+		if (currentPosition <= 0) {
 			// The random slot shares poster 0 with slot 1.
 			cartel.SetPoster (0);
 		} else {
-			cartel.SetPoster (currentPostion - 1);
+			cartel.SetPoster (currentPosition - 1);
 		}
 
 		/// GET CURRENT WHALE
@@ -231,8 +231,8 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 
 			/// SET COLOR WHALE ///
 			Color tempColor = new Color (1f, 1f, 1f, 1f);
-			elements [currentPostion].GetComponent<Image> ().color = tempColor;
-			elements [currentPostion].GetComponent<Animator> ().SetTrigger ("buy");
+			elements [currentPosition].GetComponent<Image> ().color = tempColor;
+			elements [currentPosition].GetComponent<Animator> ().SetTrigger ("buy");
 
 			/// GET SAVED WHALES ///
 			string savedWhales = CustomPlayerPrefs.GetString ("WHALES");
@@ -244,7 +244,7 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 			savedWhalesList.Add (whaId.ToString ()); 
 
 			/// INCREASE MULTIPLIER ///
-			multiplier = multiplier + multipliers [currentPostion];
+			multiplier = multiplier + multipliers [currentPosition];
 			CustomPlayerPrefs.SetFloat ("MULTIPLIER", multiplier);
 
 			if (Application.platform == RuntimePlatform.IPhonePlayer ||
@@ -305,11 +305,11 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 			tempColor.a = 0.3f;
 			backgroundImage.color = tempColor;
 			startButton.gameObject.SetActive (false);
-			int requiredLevel = AvailableWhaleLevel (currentPostion);
+			int requiredLevel = AvailableWhaleLevel (currentPosition);
 			// Slots 11-13 need level 2, all others level 1.
 			if (currentLevel >= requiredLevel) {
 				unlockText.text = languageManager.GetTextValue ("unlock");
-				buyMoneyText.text = prices [currentPostion].ToString ();
+				buyMoneyText.text = prices [currentPosition].ToString ();
 				buyButton.gameObject.SetActive (true);
 				buyButton.gameObject.GetComponent<Animator> ().SetTrigger ("stop");
 				buyButtonImage.sprite = moneyImage;
@@ -317,8 +317,8 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 				// A multiplier of 0.5 shows "+50%", and the total previews the value after
 				// purchase, e.g. 1.5 + 0.5 shows "x2.0". BuyAvailable depends on this text being
 				// non-empty.
-				multiplierText.text = "+" + (multipliers [currentPostion] * 100) + "%";
-				totalMultiplierText.text = "x" + (multiplier + multipliers [currentPostion]).ToString ("F1");
+				multiplierText.text = "+" + (multipliers [currentPosition] * 100) + "%";
+				totalMultiplierText.text = "x" + (multiplier + multipliers [currentPosition]).ToString ("F1");
 			} else {
 				unlockText.text = languageManager.GetTextValue ("locked");
 				buyMoneyText.text = requiredLevel.ToString ();
@@ -343,15 +343,15 @@ public class ScrollRectSnap_CS : MonoBehaviour {
 	}
 
 	public int GetCurrentPrice() {
-		return prices [currentPostion];
+		return prices [currentPosition];
 	}
 
 	public int GetCurrentWhaleID() {
 		// Slot 0 gives -1, the random choice. Slots past 13 give 0.
-		if (currentPostion <= 10) {
-			return currentPostion - 1;
+		if (currentPosition <= 10) {
+			return currentPosition - 1;
 		} else {
-			switch (currentPostion) {
+			switch (currentPosition) {
 			case 11: return 21;
 			case 12: return 22;
 			case 13: return 23;
