@@ -8,7 +8,7 @@ public class MenuTests {
 	static string Sprite(Play play, string button) => play.Host.Find(button).GetComponent<Image>().sprite.name;
 
 	[Fact]
-	public void Job5_MenuShowsTheSavedProgress() {
+	public void MenuShowsTheSavedProgress() {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		PlayerPrefs.SetInt("MAX_SCORE", 42);
@@ -25,7 +25,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job6_SoundToggleMutesAndSavesBothWays() {
+	public void SoundToggleMutesAndSavesBothWays() {
 		using Play play = new Play();
 		play.Returning("wait 2", "tap settingsButton", "tap soundButton");
 		Assert.Equal(0f, AudioListener.volume);
@@ -39,7 +39,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job7_SettingsPanelOpensAndGoesBack() {
+	public void SettingsPanelOpensAndGoesBack() {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		string open = play.Do("tap settingsButton");
@@ -52,7 +52,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job8_TutorialReplay() {
+	public void TutorialReplay() {
 		using Play play = new Play();
 		play.Returning("wait 2", "tap settingsButton");
 		Assert.Contains("== scene Game ==", play.Do("tap tutorialButton", "wait 4"));
@@ -60,14 +60,14 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job9_RateOpensTheMarket() {
+	public void RateOpensTheMarket() {
 		using Play play = new Play();
 		play.Returning("wait 2", "tap settingsButton");
 		Assert.Contains("[device] open market://details?id=", play.Do("tap rateButton"));
 	}
 
 	[Fact]
-	public void Job10_InfoPanelOpensClosesAndShowsTheServices() {
+	public void InfoPanelOpensClosesAndShowsTheServices() {
 		using Play play = new Play();
 		play.Returning("wait 2", "tap startButton", "wait 8", "hit BallenaEnemigo", "wait 3", "tap settingsButton");
 		string open = play.Do("tap infoButton", "wait 0.1");
@@ -87,7 +87,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job10_DeleteDataReturnsToFirstRunDefaults() {
+	public void DeleteDataReturnsToFirstRunDefaults() {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		PlayerPrefs.SetInt("MONEY", 300);
@@ -103,14 +103,14 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job11_LeaderboardShowsTheReportedScores() {
+	public void LeaderboardShowsTheReportedScores() {
 		using Play play = new Play();
 		play.Returning("wait 2", "tap startButton", "wait 8", "hit BallenaEnemigo", "wait 3");
 		Assert.Contains("[services] leaderboards: YOUR_LEADERBOARD_HIGH_SCORES_ID 1, YOUR_LEADERBOARD_CRASHES_ID 1", play.Do("tap leaderboardButton"));
 	}
 
 	[Fact]
-	public void Job12_ShareWritesAPngAndPostsTheBestScore() {
+	public void ShareWritesAPngAndPostsTheBestScore() {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		PlayerPrefs.SetInt("MAX_SCORE", 17);
@@ -125,7 +125,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job13_EscapeTwiceQuitsButNotAfterThreeSecondsNorFromTheInfoPanel() {
+	public void EscapeTwiceQuitsButNotAfterThreeSecondsNorFromTheInfoPanel() {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		Assert.DoesNotContain("[device] quit", play.Do("key escape", "wait 3.1", "key escape"));
@@ -135,7 +135,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job14_NavigationToTheShopsAndHome() {
+	public void NavigationToTheShopsAndHome() {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		Assert.Contains("== scene Shop ==", play.Do("tap shopButton"));

@@ -10,7 +10,7 @@ public class OfferTests {
 	});
 
 	[Fact]
-	public void Job22_ContinueWithCoinsPaysAndPlaysOnOrOpensTheQuickShop() {
+	public void ContinueWithCoinsPaysAndPlaysOnOrOpensTheQuickShop() {
 		using Play play = Returning(2.5f, 30);
 		Assert.True(play.RoundsUntil("continueButton", 10));
 		Assert.Equal("20", play.Shown("continueMoneyText"));
@@ -40,7 +40,7 @@ public class OfferTests {
 	}
 
 	[Fact]
-	public void Job23_RewardedVideosContinueThePlayOrEarnTenCoins() {
+	public void RewardedVideosContinueThePlayOrEarnTenCoins() {
 		using Play play = Returning(4f, 0);
 		Assert.True(play.RoundsUntil("continueVideoButton"));
 		string video = play.Do("tap continueVideoButton", "wait 3");
@@ -70,7 +70,7 @@ public class OfferTests {
 	}
 
 	[Fact]
-	public void Job24_FreeGiftAddsCoinsAndComesBackInEightHours() {
+	public void FreeGiftAddsCoinsAndComesBackInEightHours() {
 		using Play play = Returning(1f, 0);
 		Assert.True(play.RoundsUntil("giftButton"));
 		Assert.Equal("Free gift!", play.Shown("giftText"));
@@ -107,7 +107,7 @@ public class OfferTests {
 	}
 
 	[Fact]
-	public void Job25_RateUsOpensTheMarketThenGivesFiftyCoinsOncePerVersion() {
+	public void RateUsOpensTheMarketThenGivesFiftyCoinsOncePerVersion() {
 		using Play play = Returning(1f, 0);
 		Assert.True(play.RoundsUntil("rateUsButton"));
 		Assert.Contains("[device] open market://details?id=", play.Do("tap rateUsButton"));
@@ -120,7 +120,7 @@ public class OfferTests {
 	}
 
 	[Fact]
-	public void Job26_NewWhaleOfferOpensTheWhaleShopAtTheAffordableWhale() {
+	public void NewWhaleOfferOpensTheWhaleShopAtTheAffordableWhale() {
 		using Play play = Returning(1f, 250);
 		Assert.True(play.RoundsUntil("newWhaleButton"));
 		Assert.Contains("== scene Whales ==", play.Do("tap newWhaleButton", "wait 1"));
@@ -129,7 +129,7 @@ public class OfferTests {
 	}
 
 	[Fact]
-	public void Job27_LevelUpHintShowsThePointsMissing() {
+	public void LevelUpHintShowsThePointsMissing() {
 		using Play play = Returning(1f, 0);
 		Assert.True(play.RoundsUntil("toLevelUpButton"));
 		Assert.Equal("99 points", play.Shown("toLevelUpPointsText"));
@@ -137,7 +137,7 @@ public class OfferTests {
 	}
 
 	[Fact]
-	public void Job28_RestartPlaysANewRoundWithARandomOwnedWhale() {
+	public void RestartPlaysANewRoundWithARandomOwnedWhale() {
 		using Play play = Returning(1f, 0);
 		PlayerPrefs.SetInt("WHALE_RANDOM", 1);
 		PlayerPrefs.SetString("WHALES", "0,3");
@@ -153,7 +153,7 @@ public class OfferTests {
 	}
 
 	[Fact]
-	public void Job29_TutorialTeachesEachSwipeThenReloadsTheGame() {
+	public void TutorialTeachesEachSwipeThenReloadsTheGame() {
 		using Play play = new Play();
 		play.Launch("wait 5");
 		Assert.Equal("Welcome!", play.Shown("tutorialText"));

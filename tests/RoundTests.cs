@@ -8,7 +8,7 @@ public class RoundTests {
 		&& play.Host.Find(name).GetComponent<SpriteRenderer>().enabled;
 
 	[Fact]
-	public void Job15_EnemiesPassingCountTimesTheMultiplierAndSwipesMoveTheWhale() {
+	public void EnemiesPassingCountTimesTheMultiplierAndSwipesMoveTheWhale() {
 		using Play play = Play.AtMenu(() => PlayerPrefs.SetFloat("MULTIPLIER", 2f));
 		Assert.DoesNotContain("[sound] Ballena", play.Do("swipe up"));
 		float waves = play.Host.Find("olas1").transform.position.x;
@@ -21,7 +21,7 @@ public class RoundTests {
 	}
 
 	[Fact]
-	public void Job16_LevelThresholdsCountTheMultipliedScore() {
+	public void LevelThresholdsCountTheMultipliedScore() {
 		using Play play = Play.AtMenu(() => PlayerPrefs.SetFloat("MULTIPLIER", 60f));
 		play.Do("tap startButton", "wait 3");
 		Assert.Equal("60", play.Shown("scoreText"));
@@ -41,7 +41,7 @@ public class RoundTests {
 	}
 
 	[Fact]
-	public void Job17_PassingTheBestByOneShowsTheNewRecord() {
+	public void PassingTheBestByOneShowsTheNewRecord() {
 		using Play play = Play.AtMenu(() => PlayerPrefs.SetInt("MAX_SCORE", 1));
 		play.Do("tap startButton", "wait 3");
 		Assert.Null(play.Shown("player"));
@@ -51,7 +51,7 @@ public class RoundTests {
 	}
 
 	[Fact]
-	public void Job18_TouchingACoinAddsOneSavedCoinOnce() {
+	public void TouchingACoinAddsOneSavedCoinOnce() {
 		using Play play = new Play();
 		play.Returning("wait 2", "tap startButton");
 		Assert.True(play.WaitFor(() => Collides(play, "Moneda")));
@@ -63,7 +63,7 @@ public class RoundTests {
 	}
 
 	[Fact]
-	public void Job19_ABonusIsTakenOnlyWhileSpeedingUpAndEndsAfterItsCountdown() {
+	public void ABonusIsTakenOnlyWhileSpeedingUpAndEndsAfterItsCountdown() {
 		using Play play = Play.AtMenu(() => PlayerPrefs.SetInt("MAX_SCORE", 50));
 		play.Do("tap startButton", "wait 1.5");
 		Assert.True(play.WaitFor(() => Collides(play, "Bonus") && play.Host.Find("Bonus").GetComponent<SpriteRenderer>().sprite.name != "bonus1"));
@@ -92,7 +92,7 @@ public class RoundTests {
 	}
 
 	[Fact]
-	public void Job20_PauseStopsTimeAndCountsDownBackIntoPlay() {
+	public void PauseStopsTimeAndCountsDownBackIntoPlay() {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		Assert.StartsWith("cannot tap pauseButton", play.Do("tap pauseButton"));
@@ -113,7 +113,7 @@ public class RoundTests {
 	}
 
 	[Fact]
-	public void Job21_GameOverSavesReportsAndOffers() {
+	public void GameOverSavesReportsAndOffers() {
 		using Play play = new Play();
 		play.Returning("wait 2");
 		string first = play.Do("tap startButton", "wait 3", "hit BallenaEnemigo", "wait 1");

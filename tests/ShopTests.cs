@@ -19,7 +19,7 @@ public class ShopTests {
 	static string Sprite(Play play, string name) => play.Host.Find(name).GetComponent<SpriteRenderer>().sprite.name;
 
 	[Fact]
-	public void Job30_QuickShopSellsCoinPacksOnlyWhenPaid() {
+	public void QuickShopSellsCoinPacksOnlyWhenPaid() {
 		using Play play = AtMenu(money: 5);
 		Assert.True(play.RoundsUntil("continueButton", 10));
 		play.Do("tap continueButton", "wait 0.1");
@@ -35,7 +35,7 @@ public class ShopTests {
 	}
 
 	[Fact]
-	public void Job31_ShopWaitsForTheStoreAndAddsOnlyWhatIsPaid() {
+	public void ShopWaitsForTheStoreAndAddsOnlyWhatIsPaid() {
 		using Play play = AtMenu(money: 20, level: 3);
 		play.Do("tap shopButton");
 		Assert.Equal("20", play.Shown("moneyText"));
@@ -88,7 +88,7 @@ public class ShopTests {
 	}
 
 	[Fact]
-	public void Job32_WhaleShopOpensAtTheSelectedWhaleAndSnapsToTheNearest() {
+	public void WhaleShopOpensAtTheSelectedWhaleAndSnapsToTheNearest() {
 		using Play play = AtMenu(whales: "0,3");
 		PlayerPrefs.SetInt("WHALE_SELECTED", 3);
 		play.Do("tap whaleButton", "wait 1");
@@ -146,7 +146,7 @@ public class ShopTests {
 	}
 
 	[Fact]
-	public void Job33_BuyingAWhaleSpendsCoinsAndRaisesTheMultiplier() {
+	public void BuyingAWhaleSpendsCoinsAndRaisesTheMultiplier() {
 		using Play play = AtMenu(money: 150);
 		play.Do("tap whaleButton", "drag 3", "wait 3");
 		Assert.Equal("100", play.Shown("buyMoneyText"));
@@ -174,7 +174,7 @@ public class ShopTests {
 	}
 
 	[Fact]
-	public void Job34_StartChoosesTheWhaleForTheGameAndBackLeaves() {
+	public void StartChoosesTheWhaleForTheGameAndBackLeaves() {
 		using Play play = AtMenu(whales: "0,4");
 		play.Do("tap whaleButton", "drag 5", "wait 1");
 		Assert.Contains("== scene Game ==", play.Do("tap startButton"));
@@ -190,7 +190,7 @@ public class ShopTests {
 	[InlineData(1920, 1080, 5f, 1920f, 1080f)]
 	[InlineData(1920, 1280, 5.8f, 1920f, 1280f)]
 	[InlineData(2048, 1536, 6.4f, 2048f, 1536f)]
-	public void Job35_CameraAndCanvasFitTheScreen(int width, int height, float size, float canvasWidth, float canvasHeight) {
+	public void CameraAndCanvasFitTheScreen(int width, int height, float size, float canvasWidth, float canvasHeight) {
 		using Play play = new Play();
 		Screen.width = width;
 		Screen.height = height;

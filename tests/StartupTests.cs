@@ -4,7 +4,7 @@ using Xunit;
 
 public class StartupTests {
 	[Fact]
-	public void Job1_FirstLaunchWritesDefaultsAndGoesIntoTheTutorial() {
+	public void FirstLaunchWritesDefaultsAndGoesIntoTheTutorial() {
 		using Play play = new Play();
 		string output = play.Launch("wait 5");
 		Assert.Contains("== scene Splash ==", output);
@@ -58,7 +58,7 @@ public class StartupRuleTests {
 	}
 
 	[Fact]
-	public void Job2_AndroidSignsInThroughPlayGames() {
+	public void AndroidSignsInThroughPlayGames() {
 		using Play play = new Play();
 		string output = play.Launch("wait 1");
 		Assert.Contains("[play games] activated", output);
@@ -81,7 +81,7 @@ public class StartupRuleTests {
 	}
 
 	[Fact]
-	public void Job3_StorePricesReachTheShop() {
+	public void StorePricesReachTheShop() {
 		using Play play = new Play();
 		play.Returning("wait 2", "tap shopButton");
 		Assert.Equal(4, SplashControllerScript.skus.Count);
@@ -94,7 +94,7 @@ public class StartupRuleTests {
 	[InlineData("| GOLD=120", 120, 0, "You got 120 coins!")]
 	[InlineData("NO_ADS", 0, 1, " No more ads!")]
 	[InlineData("NO_ADS | GOLD=50", 50, 1, "You got 50 coins! No more ads!")]
-	public void Job4_PromotionalOfferIsShownAndRedeemedOnce(string offer, int gold, int noAds, string message) {
+	public void PromotionalOfferIsShownAndRedeemedOnce(string offer, int gold, int noAds, string message) {
 		using Play play = new Play();
 		play.Launch("wait 1");
 		File.WriteAllText(Path.Combine(play.Data, "BatchOffers.txt"), offer + "\n");
@@ -110,7 +110,7 @@ public class StartupRuleTests {
 	}
 
 	[Fact]
-	public void Job4_OfferWaitsWhileTheTutorialRuns() {
+	public void OfferWaitsWhileTheTutorialRuns() {
 		using Play play = new Play();
 		File.WriteAllText(Path.Combine(play.Data, "BatchOffers.txt"), "| GOLD=100\n");
 		string output = play.Launch("wait 5");
